@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Cwich_weap : MonoBehaviour 
+{	
+	void Start () 
+	{
+	
+	}
+	
+
+	void Update () 
+	{
+		
+	}
+}
