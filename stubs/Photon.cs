@@ -1,0 +1,29 @@
+// Stand-in for Photon networking (PUN): no server here, so it is offline, in no room unless the host gives one.
+public class Room
+{
+}
+
+public static class PhotonNetwork
+{
+	public static Room room;
+	public static int countOfPlayers;
+
+	public static bool LeaveRoom()
+	{
+		bool left = room != null;
+		room = null;
+		return left;
+	}
+
+	public static int GetPing()
+	{
+		return 0;
+	}
+}
+
+namespace Photon
+{
+	public class MonoBehaviour : UnityEngine.MonoBehaviour
+	{
+	}
+}
