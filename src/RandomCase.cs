@@ -65,17 +65,24 @@ public class RandomCase : MonoBehaviour
 	{
 		if (magazin.zoloto >= box [ButBoxOpen].Gold) 
 		{
+			magazin.zoloto -= box [ButBoxOpen].Gold;
+			magazin.save_zoloto -= box [ButBoxOpen].Gold;
 			Rand1 = Random.Range(0, 20);
 			Rand2 = Random.Range(0, 20);
 			if (Rand1 == Rand2) 
 			{
 				RandEnd += 1;
+				box [ButBoxOpen].weap_int_ += 1;
+				box [ButBoxOpen].weap_int_save += 1;
 			}
+			SaveStatisticsToBrainCloud();
+			magazin.save_zoloto = 0;
 		}
 	}
 	// Use this for initialization
 	void Start () 
 	{
+		ReadStatistics();
 	}
 	public void Wait_()
 	{
