@@ -25,8 +25,8 @@ public class Perevot : MonoBehaviour {
     {
         if (Serebro.text.Length >= 1)
         {
-            gold = Mathf.RoundToInt(Mathf.Round(serebro_float / 100));
             serebro_float = int.Parse(Serebro.text);
+            gold = Mathf.RoundToInt(Mathf.Round(serebro_float / 100));
             serebro_textToint = int.Parse(Serebro.text);
             Gold.text = gold + "";
             if (serebro_textToint >= 100) 
