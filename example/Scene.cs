@@ -56,12 +56,6 @@ public static class Scene
 		return File.Exists(Path.Combine(AppContext.BaseDirectory, scene + ".scene"));
 	}
 
-	/// <summary>The scene's script of that type.</summary>
-	public static T Get<T>()
-	{
-		return Scripts().OfType<T>().First();
-	}
-
 	/// <summary>Gives each empty reference field what the scene file would: a blank object named after it,
 	/// or the scene's own script of that type; arrays and lists as long as the scene file says (else 1).</summary>
 	static void Fill(object target, string path)

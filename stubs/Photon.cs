@@ -8,11 +8,9 @@ public static class PhotonNetwork
 	public static Room room;
 	public static int countOfPlayers;
 
-	public static bool LeaveRoom()
+	public static void LeaveRoom()
 	{
-		bool left = room != null;
 		room = null;
-		return left;
 	}
 
 	public static int GetPing()

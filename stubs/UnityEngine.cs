@@ -10,9 +10,9 @@ namespace UnityEngine
 {
 	public enum HideFlags { None, HideAndDontSave = 61 }
 	public enum ColorSpace { Gamma, Linear }
-	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+	public enum AnisotropicFiltering { Disable, ForceEnable }
 	public enum ShadowProjection { CloseFit, StableFit }
-	public enum KeyCode { None, Escape, A }
+	public enum KeyCode { Escape, A }
 
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
@@ -43,8 +43,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			if (original is Material m)
-				return (T)(Object)new Material(m.shader) { name = m.name + "(Clone)" };
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
 			copy.SetActive(source.activeSelf);
@@ -161,7 +159,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -355,8 +352,7 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 800;
-		public static bool fullScreen { get; private set; }
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 	}
 
 	public static class QualitySettings

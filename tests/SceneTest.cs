@@ -29,7 +29,7 @@ public abstract class SceneTest
 
 	protected static T Get<T>()
 	{
-		return Scene.Get<T>();
+		return Engine.objects.SelectMany(g => g.GetComponents<T>()).First();
 	}
 
 	/// <summary>A statistic as the server holds it now.</summary>
