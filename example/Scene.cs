@@ -202,17 +202,17 @@ public static class Scene
 		int dot = path.LastIndexOf('.');
 		object owner = Resolve(path.Substring(0, dot), out Type type);
 		string segment = path.Substring(dot + 1), name = segment.Split('[')[0];
-		object current = Get(owner, owner?.GetType() ?? type, segment);
+		object current = Get(owner, type, segment);
 		if (current is InputField || current is Text || current is Slider)
 		{
 			Set(path + (current is Slider ? ".value" : ".text"), text);
 			return;
 		}
-		MemberInfo member = Member(owner?.GetType() ?? type, name);
+		MemberInfo member = Member(type, name);
 		Type memberType = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
 		if (segment.Contains('['))
 		{
-			var list = (IList)Get(owner, owner?.GetType() ?? type, name);
+			var list = (IList)Get(owner, type, name);
 			Type element = memberType.IsArray ? memberType.GetElementType() : memberType.GetGenericArguments()[0];
 			list[int.Parse(segment.Split('[', ']')[1])] = Parse(text, element);
 		}
@@ -230,7 +230,7 @@ public static class Scene
 		string name = path.Substring(dot + 1);
 		Type type = null;
 		object owner = dot < 0 ? null : Resolve(path.Substring(0, dot), out type);
-		var methods = (owner?.GetType() ?? type)?.GetMethods(Members).Where(m => m.Name == name).ToList();
+		var methods = type?.GetMethods(Members).Where(m => m.Name == name).ToList();
 		if (methods == null || methods.Count == 0)
 		{
 			Console.WriteLine(path + ": " + Format(Resolve(path, out _)));
