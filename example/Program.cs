@@ -124,7 +124,9 @@ static class Program
 		string level = Application.levelAsked;
 		Application.levelAsked = null;
 		if (level != null)
+		{
 			Load(level);
-		shown = Snapshot();
+			shown = Snapshot();
+		}
 	}
 }

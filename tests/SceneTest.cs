@@ -40,9 +40,4 @@ public abstract class SceneTest
 			value = long.Parse(LitJson.JsonMapper.ToObject(json)["data"]["statistics"][name].ToString()));
 		return value;
 	}
-
-	protected static bool Exists(string objectName)
-	{
-		return Engine.objects.Any(g => g.name == objectName);
-	}
 }
