@@ -384,7 +384,7 @@ public class MENU : Photon.MonoBehaviour
                 LVL_Text.text = "" + LVL;
                 LVL_Slider_UI.value = LVL_Slider;
                 if (LVL_Slider >= 10)
-                    LVL_Slider -= LVL_Slider_UI.maxValue - 100;
+                    LVL_Slider -= LVL_Slider_UI.maxValue;
 
                 save_LVL++;
                 save_LVL_Slider_max += (100*LVL) + 100;
@@ -399,6 +399,8 @@ public class MENU : Photon.MonoBehaviour
                 SaveStatisticsToBrainCloud();
                 save_serebro = 0;
                 save_zoloto = 0;
+                save_LVL = 0;
+                save_LVL_Slider_max = 0;
                 float f = (LVL_Slider / LVL_Slider_UI.maxValue) * 100;
                 LVL_Exp.text = Mathf.Round(f) + "%";
             }

@@ -25,9 +25,9 @@ public class Perevot : MonoBehaviour {
     {
         if (Serebro.text.Length >= 1)
         {
-            serebro_float = int.Parse(Serebro.text);
+            int.TryParse(Serebro.text, out serebro_textToint);
+            serebro_float = serebro_textToint;
             gold = Mathf.RoundToInt(Mathf.Round(serebro_float / 100));
-            serebro_textToint = int.Parse(Serebro.text);
             Gold.text = gold + "";
             if (serebro_textToint >= 100) 
             {

@@ -77,6 +77,7 @@ public class RandomCase : MonoBehaviour
 			}
 			SaveStatisticsToBrainCloud();
 			magazin.save_zoloto = 0;
+			box [ButBoxOpen].weap_int_save = 0;
 		}
 	}
 	// Use this for initialization

@@ -64,12 +64,11 @@ public class Rangs : MonoBehaviour {
     {
         if (lose >= 4)
         {
-            lose = lose / 4;
-            Midle_win_float = (win / lose);
+            Midle_win_float = ((float)win / (lose / 4));
         }
         else
         {
-            Midle_win_float = (win / 2);
+            Midle_win_float = (win / 2f);
         }
         Midle_win = Mathf.Round(Midle_win_float);
         Midle_win_int = Mathf.RoundToInt(Midle_win);
@@ -168,9 +167,9 @@ public class Rangs : MonoBehaviour {
         }
         else
         {
-            Prev.sprite = rangs[Mathf.RoundToInt(Midle_win) - 1];
-            Have.sprite = rangs[Mathf.RoundToInt(Midle_win)];
-            Next.sprite = rangs[Mathf.RoundToInt(Midle_win) + 1];
+            Prev.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win), rangs.Length - 1) - 1];
+            Have.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win), rangs.Length - 1)];
+            Next.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win) + 1, rangs.Length - 1)];
         }
     }
 }

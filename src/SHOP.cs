@@ -134,6 +134,7 @@ public class SHOP : MonoBehaviour {
 			save_m4a1s+=1;
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
+			save_m4a1s=0;
 		}
 
 	}
@@ -254,6 +255,7 @@ public class SHOP : MonoBehaviour {
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
 			magazin.save_zoloto=0;
+			save_mp5=0;
 		}
 	}
 
@@ -300,6 +302,7 @@ public class SHOP : MonoBehaviour {
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
 			magazin.save_zoloto=0;
+			save_awp=0;
 		}
 	}
 
@@ -358,6 +361,7 @@ public class SHOP : MonoBehaviour {
 			save_m9+=1;
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
+			save_m9=0;
 		}
 	}
 
@@ -404,6 +408,7 @@ public class SHOP : MonoBehaviour {
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
 			magazin.save_zoloto=0;
+			save_FiveSeven=0;
 		}
 	}
 
@@ -447,6 +452,7 @@ public class SHOP : MonoBehaviour {
 			magazin.save_serebro-=1000;
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
+			save_M1911=0;
 		}
 	}
 

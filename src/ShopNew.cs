@@ -128,6 +128,7 @@ public class ShopNew : MonoBehaviour {
 			SaveStatisticsToBrainCloud();
 			magazin.save_serebro=0;
 			magazin.save_zoloto=0;
+			weapons[But].weap_int_save=0;
 		}
 	}
 

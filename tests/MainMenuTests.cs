@@ -100,8 +100,12 @@ public class MainMenuTests : SceneTest
 		MENU.LVL_Slider = 150;
 		Engine.Frame();
 		Assert.True(menu.Pozdravlenie_UI.activeSelf);
-		Assert.Equal((6, 1600, 15, 700f), (menu.LVL, menu.serebro, menu.zoloto, menu.LVL_Slider_UI.maxValue));
+		Assert.Equal((6, 1600, 15, 700f, 50f), (menu.LVL, menu.serebro, menu.zoloto, menu.LVL_Slider_UI.maxValue, MENU.LVL_Slider));
 		Assert.Equal(new long[] { 6, 1600, 15, 700 }, new[] { "LVL", "SEREBRO", "ZOLOTO", "LVL_Slider_max" }.Select(Stat));
+		MENU.LVL_Slider = 700;
+		Engine.Frame();
+		Assert.Equal((7, 1400f, 0f), (menu.LVL, menu.LVL_Slider_UI.maxValue, MENU.LVL_Slider));
+		Assert.Equal(new long[] { 7, 3200, 21, 1400 }, new[] { "LVL", "SEREBRO", "ZOLOTO", "LVL_Slider_max" }.Select(Stat));
 	}
 
 	[Fact]
@@ -125,6 +129,8 @@ public class MainMenuTests : SceneTest
 		Assert.Equal(("M4A1 Цена:4000$", true), (shop.price.text, shop.But_Buy[0].activeSelf));
 		shop.M4A1_Buy();
 		Assert.Equal((1000, 1000L, 1L), (Get<MENU>().serebro, Stat("SEREBRO"), Stat("M4A1S")));
+		shop.M1911_Buy();
+		Assert.Equal((0L, 1L, 1L), (Stat("SEREBRO"), Stat("M4A1S"), Stat("M1911")));
 		shop.M4A1_Buy();
 		Engine.Frame();
 		Assert.Equal((2, "M4A1-S", "Взять"), (GAME.riffle, shop.riffle_t.text, shop.but_text_m4a1.text));
@@ -153,12 +159,14 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void ShopNew_InfoBuyTakeByWeaponsList()
 	{
-		Load("MainMenu", "LVL=4", "SEREBRO=5000", "ZOLOTO=20", "LVL_Slider_max=100");
+		Load("MainMenu", "LVL=4", "SEREBRO=9000", "ZOLOTO=20", "LVL_Slider_max=100");
 		var shop = Get<ShopNew>();
 		shop.Info(1);
 		Assert.Equal(("MP5 Цена: 4000C 20G", true), (shop.price.text, shop.weapons[1].but_buy.activeSelf));
 		shop.Buy(1);
-		Assert.Equal(("MP5 Цена: Куплено", 1000L, 0L, 1L), (shop.price.text, Stat("SEREBRO"), Stat("ZOLOTO"), Stat("MP5")));
+		Assert.Equal(("MP5 Цена: Куплено", 5000L, 0L, 1L), (shop.price.text, Stat("SEREBRO"), Stat("ZOLOTO"), Stat("MP5")));
+		shop.Buy(2);
+		Assert.Equal((1000L, 1L, 1L), (Stat("SEREBRO"), Stat("MP5"), Stat("M4A1S")));
 		shop.Buy(1);
 		Assert.Equal((1, shop.weapons[1].weap_sprite), (GAME.riffle, shop.riffle.sprite));
 		shop.Scenes(0);
@@ -250,12 +258,15 @@ public class MainMenuTests : SceneTest
 	[InlineData(12, 8, 6)]
 	[InlineData(5, 3, 2)]
 	[InlineData(1, 0, 0)]
+	[InlineData(7, 3, 4)]
+	[InlineData(40, 8, 20)]
 	public void Rank_FromWinAndLose(int win, int lose, int rank)
 	{
 		Load("MainMenu", "win=" + win, "lose=" + lose, "LVL=1", "LVL_Slider_max=100");
 		var rangs = Get<Rangs>();
-		Assert.Equal(rangs.rangs_sprite.Select((r, i) => i == rank), rangs.rangs_sprite.Select(r => r.activeSelf));
-		Assert.Equal((rangs.rangs[System.Math.Max(rank - 1, 0)], rangs.rangs[rank], rangs.rangs[rank + 1]), (rangs.Prev.sprite, rangs.Have.sprite, rangs.Next.sprite));
+		int top = System.Math.Min(rank, 14);
+		Assert.Equal(rangs.rangs_sprite.Select((r, i) => i == top), rangs.rangs_sprite.Select(r => r.activeSelf));
+		Assert.Equal((rangs.rangs[System.Math.Max(top - 1, 0)], rangs.rangs[top], rangs.rangs[System.Math.Min(rank + 1, 14)]), (rangs.Prev.sprite, rangs.Have.sprite, rangs.Next.sprite));
 		Assert.Equal(rank, Rangs.Win_plus);
 	}
 
