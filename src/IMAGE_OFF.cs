@@ -89,7 +89,7 @@ public class IMAGE_OFF : MonoBehaviour
 				}
 				gameObject.GetComponent<Image>().sprite = SpritesKills[kills_];
 			}
-			Text_.GetComponent<Text>().enabled = true;
+			Text_.enabled = true;
 			
 			audio_bool = true;
 			if (Timer < Vrema)
@@ -99,7 +99,7 @@ public class IMAGE_OFF : MonoBehaviour
 			if (Timer > Vrema) 
 			{
 				gameObject.GetComponent<Image>().enabled = false;
-				Text_.GetComponent<Text>().enabled = false;
+				Text_.enabled = false;
 				Timer = 0;	
 				audio_bool = false;
 			}

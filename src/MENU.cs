@@ -127,8 +127,7 @@ public class MENU : Photon.MonoBehaviour
 
             LVL_Text.text     = "" + LVL;
             LVL_Slider_UI.value = LVL_Slider;
-            float f = (LVL_Slider / LVL_Slider_UI.maxValue)*100;
-            LVL_Exp.text = Mathf.Round(f) + "%";
+            LVL_Exp.text = Mathf.Round((LVL_Slider / LVL_Slider_UI.maxValue)*100) + "%";
 
             LVL_plus          = LVL;
 
@@ -401,8 +400,7 @@ public class MENU : Photon.MonoBehaviour
                 save_zoloto = 0;
                 save_LVL = 0;
                 save_LVL_Slider_max = 0;
-                float f = (LVL_Slider / LVL_Slider_UI.maxValue) * 100;
-                LVL_Exp.text = Mathf.Round(f) + "%";
+                LVL_Exp.text = Mathf.Round((LVL_Slider / LVL_Slider_UI.maxValue) * 100) + "%";
             }
         }
         if (PL_name == PL_name + "(SG)")

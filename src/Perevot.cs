@@ -27,7 +27,7 @@ public class Perevot : MonoBehaviour {
         {
             int.TryParse(Serebro.text, out serebro_textToint);
             serebro_float = serebro_textToint;
-            gold = Mathf.RoundToInt(Mathf.Round(serebro_float / 100));
+            gold = Mathf.RoundToInt(serebro_float / 100);
             Gold.text = gold + "";
             if (serebro_textToint >= 100) 
             {

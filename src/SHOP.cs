@@ -506,43 +506,43 @@ public class SHOP : MonoBehaviour {
 
 			if(GAME.riffle==0){
 				riffle_.GetComponent<Image>().sprite=ak47;
-				riffle_t.GetComponent<Text> ().text="AK 47";}
+				riffle_t.text="AK 47";}
 			
 			if(GAME.riffle==1){
 				riffle_.GetComponent<Image>().sprite=mp5;
-				riffle_t.GetComponent<Text> ().text="MP-5";}
+				riffle_t.text="MP-5";}
 			
 			if(GAME.riffle==2){
 				riffle_.GetComponent<Image>().sprite=m4a1;
-				riffle_t.GetComponent<Text> ().text="M4A1-S";}
+				riffle_t.text="M4A1-S";}
 			
 			if(GAME.riffle==3){
 				riffle_.GetComponent<Image>().sprite=AWP_;
-				riffle_t.GetComponent<Text> ().text="AWP";}
+				riffle_t.text="AWP";}
 			
 			if(GAME.riffle==4){
 				riffle_.GetComponent<Image>().sprite=Mosina_;
-				riffle_t.GetComponent<Text> ().text="Мосина";}
+				riffle_t.text="Мосина";}
 			
 			if(GAME.riffle==5){
 				riffle_.GetComponent<Image>().sprite=PPSHA_;
-				riffle_t.GetComponent<Text> ().text="ППШ";}
+				riffle_t.text="ППШ";}
 		
 			if(GAME.pistol==3){
 				pistol_.GetComponent<Image>().sprite=m1911;
-				pistol_t.GetComponent<Text> ().text="M1911";}
+				pistol_t.text="M1911";}
 			
 			if(GAME.pistol==1){
 				pistol_.GetComponent<Image>().sprite=fiveseven;
-				pistol_t.GetComponent<Text> ().text="FiveSeven";}
+				pistol_t.text="FiveSeven";}
 			
 			if(GAME.pistol==2){
 				pistol_.GetComponent<Image>().sprite=M9;
-				pistol_t.GetComponent<Text> ().text="M9";}	
+				pistol_t.text="M9";}	
 		
 			if(GAME.pistol==0){
 				pistol_.GetComponent<Image>().sprite=Makarov;
-				pistol_t.GetComponent<Text> ().text="Makarov";}
+				pistol_t.text="Makarov";}
 
 	}
 }
