@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game scene's jobs (shared/JOBS.md 16-28).</summary>
+/// <summary>The game scene's scripts.</summary>
 public class GameTests : SceneTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu scene's jobs (shared/JOBS.md 1-15).</summary>
+/// <summary>The main menu scene's scripts.</summary>
 public class MainMenuTests : SceneTest
 {
 	static readonly string[] Player = { "ZOLOTO=10", "SEREBRO=100", "LVL=5", "LVL_Slider_max=100" };
