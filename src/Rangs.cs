@@ -167,9 +167,10 @@ public class Rangs : MonoBehaviour {
         }
         else
         {
-            Prev.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win), rangs.Length - 1) - 1];
-            Have.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win), rangs.Length - 1)];
-            Next.sprite = rangs[Mathf.Min(Mathf.RoundToInt(Midle_win) + 1, rangs.Length - 1)];
+            int have = Mathf.Min(Mathf.RoundToInt(Midle_win), rangs.Length - 1);
+            Prev.sprite = rangs[have - 1];
+            Have.sprite = rangs[have];
+            Next.sprite = rangs[Mathf.Min(have + 1, rangs.Length - 1)];
         }
     }
 }
